@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class LookAtTargetController : MonoBehaviour
+{
+    public Transform Target;
+    public bool smooth = true;
+    public float damping = 6.0f;
+
+    void Start()
+    {
+        // LevelSelected counts from 1, so level 1 uses StartingPoint[0].
+        Target = GameObject.Find("ScriptManager").GetComponent<Game_Manager>().StartingPoint[PlayerPrefs.GetInt("LevelSelected") - 1].gameObject.transform;
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (Target != null)
+            {
+            if (smooth)
+            {
+                // Forward axis points away from Target, opposite to LookAt.
+                Quaternion lookDirection = Quaternion.LookRotation( transform.position - Target.position);
+                // At 60 fps, each frame covers about 0.1 of the remaining turn.
+                transform.rotation = Quaternion.Slerp(transform.rotation, lookDirection, Time.deltaTime * damping);
+            }
+            else
+            {
+                transform.LookAt(Target);
+            }
+        }
+    }
+}
