@@ -17,6 +17,7 @@ public class LevelCompleteManager : MonoBehaviour
         cash = PlayerPrefs.GetInt("CurrentAmount");
         cash = cash + 50;
         PlayerPrefs.SetInt("CurrentAmount", cash);
+        PlayerPrefs.SetInt("Level" + (PlayerPrefs.GetInt("LevelSelected") + 1) + "Locked", 0);
         PlayerPrefs.Save();
 
         GameObject.Find("MusicManager").GetComponent<MusicManager>().resumeMusic();

@@ -20,8 +20,7 @@ public class LookAtTargetController : MonoBehaviour
             {
             if (smooth)
             {
-                // Forward axis points away from Target, opposite to LookAt.
-                Quaternion lookDirection = Quaternion.LookRotation( transform.position - Target.position);
+                Quaternion lookDirection = Quaternion.LookRotation(Target.position - transform.position);
                 // At 60 fps, each frame covers about 0.1 of the remaining turn.
                 transform.rotation = Quaternion.Slerp(transform.rotation, lookDirection, Time.deltaTime * damping);
             }
