@@ -64,8 +64,9 @@ namespace UnityEngine
             clicked.Clear();
         }
 
-        static MonoBehaviour[] Behaviours() =>
-            objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray();
+        internal static IEnumerable<Component> Components() => objects.Where(o => o.activeSelf).SelectMany(o => o.components);
+
+        static MonoBehaviour[] Behaviours() => Components().OfType<MonoBehaviour>().ToArray();
 
         static void Load()
         {
@@ -130,8 +131,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
-        public static Object FindObjectOfType(Type type) =>
-            Engine.objects.Where(o => o.activeSelf).SelectMany(o => o.components).FirstOrDefault(type.IsInstanceOfType);
+        public static Object FindObjectOfType(Type type) => Engine.Components().FirstOrDefault(type.IsInstanceOfType);
 
         public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
 
