@@ -47,7 +47,7 @@ public class UserData : MonoBehaviour
 
 			PlayerPrefs.SetInt("Level1Time", 100);
 			PlayerPrefs.SetInt("Level2Time", 80);
-			PlayerPrefs.SetInt("Level3Time", 750);
+			PlayerPrefs.SetInt("Level3Time", 75);
 			PlayerPrefs.SetInt("Level4Time", 70);
 			PlayerPrefs.SetInt("Level5Time", 70);
 			PlayerPrefs.SetInt("Level6Time", 70);

@@ -44,7 +44,7 @@ public class JobTests
     public void J1_AFirstStartSeedsTheSave()
     {
         string save = Play("prefs");
-        foreach (string line in new[] { "Level1Locked=0", "Level2Locked=1", "Level15Locked=1", "Level3Time=750", "Level15Time=80",
+        foreach (string line in new[] { "Level1Locked=0", "Level2Locked=1", "Level15Locked=1", "Level3Time=75", "Level15Time=80",
             "CurrentAmount=200", "MaxSpeed=50f", "MaxEngineTorque=1000f", "MaxBreakTorque=1000f", "MaxSteerAngles=40f", "SteeringAngleFillAmount=0.2f" })
             Assert.Contains(line + Environment.NewLine, save);
     }
