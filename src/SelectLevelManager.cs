@@ -39,8 +39,8 @@ public class SelectLevelManager : MonoBehaviour
         {
             Debug.Log("Level Locked");
             GameObject.Find("PopupCanvas").GetComponent<PopUpManager>().DisplayPopUp();
-            GameObject.Find("PopupCanvas").GetComponent<PopUpManager>().popUpHeadingText.text = ("Level Locked").ToString();
-            GameObject.Find("PopupCanvas").GetComponent<PopUpManager>().popUpMessageText.text = ("Please clear previous levels to unlock this one.").ToString();
+            GameObject.Find("PopupCanvas").GetComponent<PopUpManager>().popUpHeadingText.text = "Level Locked";
+            GameObject.Find("PopupCanvas").GetComponent<PopUpManager>().popUpMessageText.text = "Please clear previous levels to unlock this one.";
         }
 
     }
