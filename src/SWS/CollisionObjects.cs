@@ -7,15 +7,15 @@ namespace SWS
 	{
 		private void Update()
 		{
-			if (base.gameObject.name != "Rixa" && this.check)
+			if (gameObject.name != "Rixa" && spinWheels)
 			{
-				foreach (Transform transform in this.wheels)
+				foreach (Transform wheel in wheels)
 				{
-					if (transform.GetComponent<Renderer>().isVisible)
+					if (wheel.GetComponent<Renderer>().isVisible)
 					{
 						// Degrees per frame, not per second: a speed of 5 turns each wheel 100
 						// degrees every frame.
-						transform.Rotate(base.GetComponent<splineMove>().speed * 20f, 0f, 0f);
+						wheel.Rotate(GetComponent<splineMove>().speed * 20f, 0f, 0f);
 					}
 				}
 			}
@@ -24,14 +24,14 @@ namespace SWS
 		private void OnCollisionEnter(Collision col)
 		{
 			// Only vehicles tagged "ok" react to the taxi.
-			if (col.gameObject.tag == "TukTuk" && base.gameObject.tag == "ok")
+			if (col.gameObject.tag == "TukTuk" && gameObject.tag == "ok")
 			{
 				// Clearing this stops the wheel spin in Update once the taxi has hit this vehicle.
-				this.check = false;
-				base.GetComponent<splineMove>().Stop();
+				spinWheels = false;
+				GetComponent<splineMove>().Stop();
 				EZCameraShake.CameraShaker.Instance.ShakeOnce(3f, 3f, 0.1f, 1f);
-				UnityEngine.Object.FindObjectOfType<SoundManager>().crashSoundClip();
-				base.StartCoroutine(GameObject.Find("ScriptManager").GetComponent<Game_Manager>().LevelFailed());
+				FindObjectOfType<SoundManager>().crashSoundClip();
+				StartCoroutine(GameObject.Find("ScriptManager").GetComponent<Game_Manager>().LevelFailed());
 				GameObject.Find("ScriptManager").GetComponent<Game_Manager>().TukTuk.gameObject.GetComponent<RCCCarControllerV2>().KillOrStartEngine();
 			}
 		}
@@ -40,7 +40,7 @@ namespace SWS
 		{
 			if (col.gameObject.tag == "TukTuk")
 			{
-				base.StartCoroutine(GameObject.Find("ScriptManager").GetComponent<Game_Manager>().LevelFailed());
+				StartCoroutine(GameObject.Find("ScriptManager").GetComponent<Game_Manager>().LevelFailed());
 				GameObject.Find("ScriptManager").GetComponent<Game_Manager>().TukTuk.gameObject.GetComponent<RCCCarControllerV2>().KillOrStartEngine();
 			}
 		}
@@ -48,6 +48,6 @@ namespace SWS
 		[SerializeField]
 		private Transform[] wheels;
 
-		private bool check = true;
+		private bool spinWheels = true;
 	}
 }
